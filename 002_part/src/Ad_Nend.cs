@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no behaviour.
+/// </summary>
+public class Ad_Nend : MonoBehaviour
+{
+	
+	void Start ()
+	{
+		
+	}
+	
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class DGDigital : MonoBehaviour
+{
+
+	public GUISkin gui;
+
+	
+	/// <summary>
+	/// Screen fractions; the number label sits 0.110 to the right of the caption.
+	/// </summary>
+	public static Vector2 Position = new Vector2 ( 0.69f, 0.0f );
+	public static Vector2 Size = new Vector2 ( 0.21f, 0.055f );
+	
+	private float PlaneDirection;
+	
+	private GameManaging		gmanager;
+	
+	void Awake ()
+	{
+		if ( !GameObject.Find ( "GameManager" ) ) {
+			Application.LoadLevel ( "Initialize" );
+		}
+		
+		gmanager = GameObject.Find ( "GameManager" ).GetComponent<GameManaging> ();
+	}
+	
+	void Update ()
+	{
+		// Rounds to whole degrees and depends on DGAnalog's Update running.
+		PlaneDirection = Mathf.Round ( DGAnalog.CompassRotation );
+	}
+
+	void OnGUI ()
+	{
+
+		GUI.skin = gui;
+		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( 31 ), "DigitalLabel" );
+		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.110f, Position.y + 0.005f, 0.060f, 0.045f ), PlaneDirection.ToString (), "DigitalNumeric" );
+
+	}
+}
