@@ -86,33 +86,33 @@ public class ControlCamera : MonoBehaviour {
 		switch(this.gmanager.GetMainCamera()) {
 		case 0:	// LookAtZoom
 			InitializeCameras(LookAtZoomCamera, LookAtWideCamera, CockpitCamera, ChaseCamera, ZoomCamera);
-			// The SubwinName slots follow the order of the arguments passed to InitializeCameras.
-			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_LOOK);
-			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_WIDE);
-			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_COC);
-			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_CHASE);
+			// SubwinName0..3 name the sub window cameras, the arguments after the main camera.
+			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA1);
+			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA2);
+			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA3);
+			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA4);
 			break;
 		case 1:	// LookAtWide
 			InitializeCameras(LookAtWideCamera, CockpitCamera, ChaseCamera, ZoomCamera, LookAtZoomCamera);
-			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_WIDE);
-			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_COC);
-			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_CHASE);
-			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_ZOOM);
+			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA2);
+			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA3);
+			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA4);
+			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA0);
 			break;
 		case 2:	// Cockpit
 			InitializeCameras(CockpitCamera, ChaseCamera, ZoomCamera, LookAtZoomCamera, LookAtWideCamera);
-			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_COC);
-			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_CHASE);
-			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_ZOOM);
-			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_LOOK);
+			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA3);
+			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA4);
+			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA0);
+			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA1);
 			break;
 		// Any camera id outside 0 to 2 falls back to Chase.
 		default:	//Chase
 			InitializeCameras(ChaseCamera, ZoomCamera, LookAtZoomCamera, LookAtWideCamera, CockpitCamera);
-			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_CHASE);
-			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_ZOOM);
-			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_LOOK);
-			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GManaging.ELEMENT.CAM_WIDE);
+			this.gmanager.SubwinName0 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA4);
+			this.gmanager.SubwinName1 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA0);
+			this.gmanager.SubwinName2 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA1);
+			this.gmanager.SubwinName3 = this.gmanager.GetText((int)GameManaging.TEXT.CAMERA2);
 			break;
 		}
 	}

@@ -65,6 +65,7 @@ public class GameManaging : MonoBehaviour {
 		TRIAL,			// "Trial version"
         PURCHASEFIELD,  // "Please purchase this item.",
         CAMERA4,        // "Zoom"
+        BALLOON,        // "Balloon"
     }
 
 	private GlobalVar gvar;
@@ -146,7 +147,8 @@ public class GameManaging : MonoBehaviour {
 			"Items",
 			"Trial version",
         "Please purchase this item.",
-        "Zoom"
+        "Zoom",
+        "Balloon"
     };
 
     /// <summary>
