@@ -92,7 +92,7 @@ public static class Scenes
         ground.AddComponent<BalloonDestroyer>();
 
         GameObject river = new GameObject("River") { tag = "Water", layer = 12 };
-        river.transform.position = new Vector3(0, -0.3f, 80);
+        river.transform.position = new Vector3(0, -0.3f, 50);
         river.AddComponent<Collider>().size = new Vector3(5000, 1, 40);
 
         new GameObject("WaterSurfaceSplash") { tag = "WaterSurfaceSplash" }.AddComponent<ParticleEmitter>();

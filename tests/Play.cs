@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Obtanix.Purchasing;
 using UnityEngine;
@@ -35,6 +36,22 @@ public abstract class Play : IDisposable
     protected static void Do(params string[] commands)
     {
         foreach (string command in commands) Assert.True(Program.Run(command), command);
+    }
+
+    // What the commands logged.
+    protected static string Logged(params string[] commands)
+    {
+        return Logged(() => Do(commands));
+    }
+
+    protected static string Logged(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
     }
 
     protected static List<string> Shown(string kind = null)
