@@ -343,6 +343,7 @@ public class ControlAirplane : MonoBehaviour
 		this.transform.rotation = this._InitialRotation;
 		
 		// Disable OutOfSignal
+		SignalControl._tooFar = false;
 		this._Crashed = false;
 		this._CanFly = true;
 

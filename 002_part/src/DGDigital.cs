@@ -27,8 +27,8 @@ public class DGDigital : MonoBehaviour
 	
 	void Update ()
 	{
-		// Rounds to whole degrees and depends on DGAnalog's Update running.
-		PlaneDirection = Mathf.Round ( DGAnalog.CompassRotation );
+		// Rounds to whole degrees; the same reading as DGAnalog's, which is destroyed when this one shows.
+		PlaneDirection = Mathf.Round ( 360.0f - GameController._ptrPlane.transform.eulerAngles.y );
 	}
 
 	void OnGUI ()

@@ -94,6 +94,7 @@ namespace UnityEngine
             Time.time += FrameTime;
             Time.timeSinceLevelLoad += FrameTime;
             Input.mouseDelta = (MousePosition - lastMousePosition) * 0.1f;
+            foreach (AsyncOperation op in asyncLoads) op.progress = 0.9f;
             lastMousePosition = MousePosition;
 
             bool any;
@@ -129,9 +130,8 @@ namespace UnityEngine
                 if (go.transform.parent != null && !go.transform.parent.gameObject.destroyed) go.transform.parent = null;
             objects.RemoveAll(o => o.destroyed);
 
-            foreach (AsyncOperation op in asyncLoads.ToList())
+            foreach (AsyncOperation op in asyncLoads.Where(op => op.frame < FrameCount).ToList())
             {
-                if (op.frame == FrameCount) { op.progress = 0.9f; continue; }
                 asyncLoads.Remove(op);
                 LoadNow(op.level, true);
                 op.progress = 1f;
