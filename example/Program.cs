@@ -71,7 +71,7 @@ public static class Program
         return words.Length <= index || (int.TryParse(words[index], out n) && n >= 1);
     }
 
-    // The scene and time, the GUI controls, the enabled GUITextures and the UILabels.
+    // The scene and time, the GUI controls, the enabled GUITextures, the targets and the UILabels.
     public static void Print()
     {
         Console.WriteLine("== " + Engine.DrawnLevel + "  t=" + Time.time.ToString("F2"));
@@ -86,6 +86,8 @@ public static class Program
         }
         foreach (GUITexture t in UnityEngine.Object.FindObjectsOfType<GUITexture>().Where(t => t.enabled))
             Console.WriteLine("  GUITexture " + t.name + (t.texture != null ? " texture=" + t.texture.name : "") + " color=" + t.color);
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.tag == "Target"))
+            Console.WriteLine("  Target " + t.name + " at " + t.position);
         foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
             Console.WriteLine("  UILabel " + l.name + " \"" + l.text + "\" color=" + l.color);
     }
