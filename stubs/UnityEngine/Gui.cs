@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text) { return Engine.Control("Button", text, null, position); }
         public static bool Button(Rect position, string text, GUIStyle style) { return Engine.Control("Button", text, style, position); }
-        public static void Label(Rect position, string text) { Engine.Control("Label", text, null, position); }
         public static void Label(Rect position, string text, GUIStyle style) { Engine.Control("Label", text, style, position); }
         public static void DrawTexture(Rect position, Texture image) { Engine.Control("DrawTexture", image?.name, null, position); }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)

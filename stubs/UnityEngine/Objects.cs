@@ -64,7 +64,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool keep, prefab;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -73,8 +72,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.Register(this);
         }
-
-        public GameObject gameObject { get { return this; } }
 
         // Host: adds a component; Awake runs now, or when the scene builder ends.
         public T AddComponent<T>() where T : Component, new()
@@ -161,8 +158,6 @@ namespace UnityEngine
             }
         }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         internal IEnumerable<Transform> Hierarchy()
         {
