@@ -43,7 +43,7 @@ namespace UnityEngine
         public static Vector3 MousePosition;
         public static bool MouseDown;
         public static bool Quitted { get; internal set; }
-        public static int FrameCount { get; private set; }
+        static int FrameCount;
         public static string DrawnLevel { get; private set; }
 
         // Host: registers a scene's builder under its name; the index is the registration order.
