@@ -59,11 +59,6 @@ public abstract class Play : IDisposable
         return Engine.Drawn.Where(d => kind == null || d.Kind == kind).Select(d => d.Text).ToList();
     }
 
-    protected static DrawnControl Control(string text)
-    {
-        return Engine.Drawn.Single(d => d.Text == text);
-    }
-
     protected static T Find<T>(string name) where T : Component
     {
         return GameObject.Find(name).GetComponent<T>();
