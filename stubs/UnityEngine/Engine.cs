@@ -63,6 +63,9 @@ namespace UnityEngine
         // Host: begins afresh with every object gone and the time at zero, then loads the scene.
         public static void Start(string scene)
         {
+            // The machine's language, as a device gives it; the UI culture stays the machine's.
+            Application.systemLanguage = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja"
+                ? SystemLanguage.Japanese : SystemLanguage.English;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             foreach (GameObject go in objects) MarkDestroyed(go);
@@ -74,7 +77,6 @@ namespace UnityEngine
             FrameCount = 0;
             Time.time = 0; Time.timeSinceLevelLoad = 0;
             MousePosition = lastMousePosition = Vector3.zero; MouseDown = false;
-            Application.systemLanguage = SystemLanguage.English;
             Application.loadedLevelName = null;
             if (SceneIndex(scene) < 0) throw new ArgumentException("no scene named " + scene);
             LoadNow(scene, false);

@@ -2,7 +2,9 @@
 // Application, AsyncOperation, WaitForSeconds and Input, fed by Engine and the host.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -36,18 +38,42 @@ namespace UnityEngine
         }
     }
 
-    // Kept in memory for the run of the program.
+    // Kept in a plain file beside the program, as a device keeps them: read at first use, written
+    // on each SetInt, a "key<TAB>value" line each.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+        static Dictionary<string, int> ints;
+
+        static Dictionary<string, int> Ints()
+        {
+            if (ints != null) return ints;
+            ints = new Dictionary<string, int>();
+            if (File.Exists(file))
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] pair = line.Split('\t');
+                    ints[pair[0]] = int.Parse(pair[1], CultureInfo.InvariantCulture);
+                }
+            return ints;
+        }
+
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue)
         {
             int value;
-            return ints.TryGetValue(key, out value) ? value : defaultValue;
+            return Ints().TryGetValue(key, out value) ? value : defaultValue;
         }
-        public static void SetInt(string key, int value) { ints[key] = value; }
-        public static void DeleteAll() { ints.Clear(); }
+        public static void SetInt(string key, int value)
+        {
+            Ints()[key] = value;
+            File.WriteAllLines(file, ints.Select(p => p.Key + "\t" + p.Value.ToString(CultureInfo.InvariantCulture)));
+        }
+        public static void DeleteAll()
+        {
+            Ints().Clear();
+            File.Delete(file);
+        }
     }
 
     public static class Resources
