@@ -125,6 +125,7 @@ public class ViewTests : Flight
         {
             Do("touch 30 690 2");
             Assert.Equal(mains[i], Camera.main.name);
+            Assert.NotEqual(0, Camera.main.cullingMask & (1 << 9)); // the lens flare's layer, which sub windows drop
             Assert.Equal(names[i], Engine.Drawn.Single(d => d.Style == "cameraText" && d.Rect.Value.y == 360).Text);
         }
         Do("frames 150");

@@ -80,6 +80,7 @@ public class ControlAirplane : MonoBehaviour
 	private Vector3				_InitialPosition;
 	private Quaternion			_InitialRotation;
 	private bool				_Sinked = false;
+	private bool				_Damaged = false;
 
 	private Color				_propColor;
 	private float				_GroundDekoBoko = 0;
@@ -344,10 +345,13 @@ public class ControlAirplane : MonoBehaviour
 		
 		// Disable OutOfSignal
 		SignalControl._tooFar = false;
+		// A crash or sinking less than a second ago must not mark the restarted plane crashed.
+		StopAllCoroutines();
 		this._Crashed = false;
 		this._CanFly = true;
 
 		this._Sinked = false;
+		this._Damaged = false;
 
 		setWheels(true);
 
@@ -376,6 +380,7 @@ public class ControlAirplane : MonoBehaviour
 	void ApplyDamage()
 	{
 		_CanFly = false;
+		_Damaged = true;
 		SetCrash();
 		StartCoroutine(waitApplyDamege());
 	}
@@ -442,7 +447,8 @@ public class ControlAirplane : MonoBehaviour
 				break;
 			}
 
-			if(contact.thisCollider.tag == "DestructiveCollider") {
+			// _Damaged keeps a wreck that hits again from crashing twice.
+			if(!this._Damaged && contact.thisCollider.tag == "DestructiveCollider") {
 				// Apply Plane Damage
 				Debug.Log("other=" + contact.otherCollider.tag);
 				if( contact.otherCollider.tag != "Plane") {

@@ -125,8 +125,8 @@ public class ControlCamera : MonoBehaviour {
 		cam.GetComponent<Camera>().depth = 0;
 		cam.tag = "MainCamera";
 
-		// Adds every layer except 9, so layer 9 stays as the main camera already had it.
-		cam.GetComponent<Camera>().cullingMask |= LensFlareLayer;
+		// Adds layer 9 back (LensFlareLayer holds every other layer), which a sub window took away.
+		cam.GetComponent<Camera>().cullingMask |= ~LensFlareLayer;
 
 		InitializeSubCamera(0, sub1);
 		InitializeSubCamera(1, sub2);

@@ -3,8 +3,7 @@ using UnityEngine;
 public class DGAnalog : MonoBehaviour
 {
 	/// <summary>
-	/// Screen-fraction layout shared with DGArrow; the arrow reads these statics in its Start, so
-	/// they must be set before it runs.
+	/// Screen-fraction layout shared with DGArrow; the arrow reads Position and Size in its Start.
 	/// </summary>
 	public static Vector2 Position = new Vector2 ( 0.75f, 0.0f );
 	public static float Size = 0.15f;

@@ -20,11 +20,11 @@ public class DGArrow : MonoBehaviour
 
 	void Start () 
 	{
-		// Uses DGAnalog's statics, including Center, which DGAnalog computes only in its own
-		// Start.
+		// Uses DGAnalog's layout statics; the pivot is the middle of the dial's rect, since DGAnalog
+		// computes its Center only in its own Start.
 		Size = gmanager.VectorRatio2Pixel ( DGAnalog.Size , DGAnalog.Size * Screen.width / Screen.height );
 		Position = gmanager.VectorRatio2Pixel ( DGAnalog.Position.x , DGAnalog.Position.y );
-		Center = gmanager.VectorRatio2Pixel ( DGAnalog.Center.x , DGAnalog.Center.y );
+		Center = Position + Size / 2.0f;
 	}
 	
 	void OnGUI ()

@@ -18,8 +18,9 @@ public class DisplayText : MonoBehaviour {
 	/// Shows minutes:seconds:hundredths; 75.42 gives 01:15:42.
 	/// </summary>
 	void DisplayTime(float Timer){
-		int Second = (int)Timer;
-		int Third = (int)((Timer - Second) * 100);
+		// Rounded to whole hundredths first, so float error doesn't drop one.
+		int Second = (int)(Timer * 100 + 0.5f) / 100;
+		int Third = (int)(Timer * 100 + 0.5f) % 100;
 		int Minute = Second / 60;
 		Second -= Minute * 60;
 		Label.text = Minute.ToString ("00") + ":" + Second.ToString ("00") + ":" + Third.ToString ("00");

@@ -20,10 +20,11 @@ public class DistanceArrow : MonoBehaviour
 	
 	void Start ()
 	{
-		// Reads DistancemeterAnalog's statics, so that dial's Start must have set Center first.
+		// Reads DistancemeterAnalog's layout statics; the pivot is the middle of the dial's rect, so
+		// it does not wait for that dial's Start.
 		Size = gmanager.VectorRatio2Pixel ( DistancemeterAnalog.Size , DistancemeterAnalog.Size * Screen.width / Screen.height );
 		Position = gmanager.VectorRatio2Pixel ( DistancemeterAnalog.Position.x , DistancemeterAnalog.Position.y );
-		Center = gmanager.VectorRatio2Pixel ( DistancemeterAnalog.Center.x , DistancemeterAnalog.Center.y );
+		Center = Position + Size / 2.0f;
 	}
 	
 	void OnGUI ()

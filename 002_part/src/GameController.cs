@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour {
 	float ControlD(float inpData, float asobi){
 		//give allowance at the asobi of the angle
 		if (Mathf.Abs(inpData)<Mathf.Abs(asobi)) return 0.0f;
-		return Mathf.Sign(inpData)*((inpData-asobi)*(inpData-asobi)/((1.0f-asobi)*(1.0f-asobi)));
+		return Mathf.Sign(inpData)*((Mathf.Abs(inpData)-asobi)*(Mathf.Abs(inpData)-asobi)/((1.0f-asobi)*(1.0f-asobi)));
 	}
 
 	/// <summary>

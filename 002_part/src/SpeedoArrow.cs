@@ -20,10 +20,11 @@ public class SpeedoArrow : MonoBehaviour
 	
 	void Start ()
 	{
-		// Reads SpeedometerAnalog's statics, which that dial's Start fills in.
+		// Reads SpeedometerAnalog's layout statics; the pivot is the middle of the dial's rect, so it
+		// does not wait for that dial's Start.
 		Size = gmanager.VectorRatio2Pixel ( SpeedometerAnalog.Size , SpeedometerAnalog.Size * Screen.width / Screen.height );
 		Position = gmanager.VectorRatio2Pixel ( SpeedometerAnalog.Position.x , SpeedometerAnalog.Position.y );
-		Center = gmanager.VectorRatio2Pixel ( SpeedometerAnalog.Center.x , SpeedometerAnalog.Center.y );
+		Center = Position + Size / 2.0f;
 	}
 	
 	void OnGUI ()
