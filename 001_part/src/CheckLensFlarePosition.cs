@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 [System.Serializable]
 public class CheckLensFlarePosition : MonoBehaviour
@@ -13,11 +12,7 @@ public class CheckLensFlarePosition : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             yaw = gameObject.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * 20;
-            float previousRotationY = rotationY;
-            float mouseY = Input.GetAxis("Mouse Y");
-            int sensitivity = 20;
-            float deltaY = mouseY * sensitivity;
-            rotationY = previousRotationY + deltaY;
+            rotationY += Input.GetAxis("Mouse Y") * 20;
             // Pitch is accumulated separately and clamped to ±90 degrees so the camera can never
             // tip past straight up or down; yaw is read back from the transform instead.
             rotationY = Mathf.Clamp(rotationY, -90, 90);
@@ -27,7 +22,7 @@ public class CheckLensFlarePosition : MonoBehaviour
         // into the world.
         Vector3 mouseWorldPoint = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 30));
         Vector3 direction = mouseWorldPoint - gameObject.transform.position;
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Lens Flare Vector from camera position : ", (object)direction.x), ", "), (object)direction.y), ", "), (object)direction.z));
+        Debug.Log("Lens Flare Vector from camera position : " + direction.x + ", " + direction.y + ", " + direction.z);
         // Placing the flare 1000 units out along the unit direction keeps it far away, so it
         // follows the pointer.
         LensF.transform.position = gameObject.transform.position + direction.normalized * 1000;
