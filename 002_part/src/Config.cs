@@ -43,12 +43,12 @@ public class Config : MonoBehaviour {
     GUILayout.FlexibleSpace();
     GUILayout.BeginVertical();
     // [コントローラー]
-    if (GUILayout.Button(gmanager.GetText(6), GUILayout.MinHeight(100f), GUILayout.MinWidth(300f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.CONTROLLER), GUILayout.MinHeight(100f), GUILayout.MinWidth(300f))) {
       Application.LoadLevel("Controller");
     }
     GUILayout.Space(30f);
     // [表示]
-    if (GUILayout.Button(gmanager.GetText(7), GUILayout.MinHeight(100f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.INDICATORS), GUILayout.MinHeight(100f))) {
       Application.LoadLevel("Indicators");
     }
     GUILayout.EndVertical();

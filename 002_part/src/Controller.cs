@@ -69,23 +69,23 @@ public class Controller : MonoBehaviour {
     string modeName;
     switch (gmanager.GetControllerMode()) {
       case 0:
-        modeName = gmanager.GetText(13);
+        modeName = gmanager.GetText((int)GameManaging.TEXT.MODE1);
         mode1L.enabled = true;
         mode1R.enabled = true;
         break;
       case 1:
-        modeName = gmanager.GetText(14);
+        modeName = gmanager.GetText((int)GameManaging.TEXT.MODE2);
         mode2L.enabled = true;
         mode2R.enabled = true;
         break;
       case 2:
-        modeName = gmanager.GetText(15);
+        modeName = gmanager.GetText((int)GameManaging.TEXT.MODE3);
         mode3L.enabled = true;
         mode3R.enabled = true;
         break;
       // Every mode value above 2 shows the fourth layout.
       default:
-        modeName = gmanager.GetText(16);
+        modeName = gmanager.GetText((int)GameManaging.TEXT.MODE4);
         mode4L.enabled = true;
         mode4R.enabled = true;
         break;

@@ -35,7 +35,7 @@ public class DGDigital : MonoBehaviour
 	{
 
 		GUI.skin = gui;
-		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( 31 ), "DigitalLabel" );
+		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( (int)GameManaging.TEXT.DIRECTION ), "DigitalLabel" );
 		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.110f, Position.y + 0.005f, 0.060f, 0.045f ), PlaneDirection.ToString (), "DigitalNumeric" );
 
 	}

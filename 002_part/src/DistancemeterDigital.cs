@@ -49,18 +49,16 @@ public class DistancemeterDigital : MonoBehaviour
 	void OnGUI ()
 	{
 		GUI.skin = gui;
-		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( 32 ) , "DigitalLabel" );
+		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( (int)GameManaging.TEXT.DISTANCE ) , "DigitalLabel" );
 		// The value is drawn 0.05 right of the caption, narrower than on the other digital gauges.
 		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.05f, Position.y + 0.005f, 0.06f, 0.045f ), Distance.ToString (), "DigitalNumeric" );
 		if ( isUnit != 0 ) 
 		{
-			// Text 26 is shown for metric and 25 for imperial; the numbers are ids passed to
-			// GetText.
-			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.105f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( 26 ) , "DigitalUnit" );
+			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.105f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( (int)GameManaging.TEXT.METER ) , "DigitalUnit" );
 		}
 		else
 		{
-			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.105f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( 25 ) , "DigitalUnit" );
+			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.105f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( (int)GameManaging.TEXT.FEET ) , "DigitalUnit" );
 		}
 	}
 }

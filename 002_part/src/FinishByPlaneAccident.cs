@@ -29,7 +29,7 @@ public class FinishByPlaneAccident : MonoBehaviour {
 				SendMessage ("GameFinishByAccident");
 				MessageSendFlag=false;
 			}
-			if (GUI.Button(gmanager.PositionRatio2Pixel(0.4f, 0.6f, 0.2f, 0.1f), gmanager.GetText(35))){	//retry button
+			if (GUI.Button(gmanager.PositionRatio2Pixel(0.4f, 0.6f, 0.2f, 0.1f), gmanager.GetText((int)GameManaging.TEXT.CRASHED))){	//retry button
 				SendMessage ("ShowResult");
 				CrashButtonFlag=false;
 			}
@@ -38,7 +38,7 @@ public class FinishByPlaneAccident : MonoBehaviour {
 				SendMessage ("GameFinishByAccident");
 				MessageSendFlag=false;
 			}
-			if(GUI.Button(gmanager.PositionRatio2Pixel(0.35f, 0.6f, 0.3f, 0.1f), gmanager.GetText(36))){	//backtosignal button
+			if(GUI.Button(gmanager.PositionRatio2Pixel(0.35f, 0.6f, 0.3f, 0.1f), gmanager.GetText((int)GameManaging.TEXT.OUTOFSIGNAL))){	//backtosignal button
 				SendMessage ("ShowResult");
 				SignalButtonFlag=false;
 			}

@@ -163,13 +163,13 @@ public class GameController : MonoBehaviour {
 		// In mode 0 a crash or flying out of signal range offers a restart; other modes leave
 		// these buttons to their own scripts.
 		if (controlAirplane._Crashed && gmanager.GameMode == 0) {
-			if (GUI.Button(gmanager.PositionRatio2Pixel(0.4f, 0.6f, 0.2f, 0.1f), gmanager.GetText(35))){
+			if (GUI.Button(gmanager.PositionRatio2Pixel(0.4f, 0.6f, 0.2f, 0.1f), gmanager.GetText((int)GameManaging.TEXT.CRASHED))){
 			//if button:Retry
 				controlAirplane.RestartPlane();
 			}
 		}else{
 			if(!SignalControl.isOnSignal() && (gmanager.GameMode == 0)){
-				if(GUI.Button(gmanager.PositionRatio2Pixel(0.35f, 0.6f, 0.3f, 0.1f), gmanager.GetText(36))){
+				if(GUI.Button(gmanager.PositionRatio2Pixel(0.35f, 0.6f, 0.3f, 0.1f), gmanager.GetText((int)GameManaging.TEXT.OUTOFSIGNAL))){
 					//if button:backtosignal
 					controlAirplane.RestartPlane();
 				}
@@ -181,19 +181,19 @@ public class GameController : MonoBehaviour {
 			// Values outside 0 to 3 fall back to the same text as camera 3.
 			switch(gmanager.GetMainCamera()){
 			  default:
-				ChangedVal=gmanager.GetText(41);
+				ChangedVal=gmanager.GetText((int)GameManaging.TEXT.CAMERA3);
 				break;
 			  case 0:
-				ChangedVal=gmanager.GetText(38);
+				ChangedVal=gmanager.GetText((int)GameManaging.TEXT.CAMERA0);
 				break;
 			  case 1:
-				ChangedVal=gmanager.GetText(39);
+				ChangedVal=gmanager.GetText((int)GameManaging.TEXT.CAMERA1);
 				break;
 			  case 2:
-				ChangedVal=gmanager.GetText(40);
+				ChangedVal=gmanager.GetText((int)GameManaging.TEXT.CAMERA2);
 				break;
 			  case 3:
-				ChangedVal=gmanager.GetText(41);
+				ChangedVal=gmanager.GetText((int)GameManaging.TEXT.CAMERA3);
 				break;
 			}
 			GUI.Label(gmanager.PositionRatio2Pixel(0.4f, 0.5f, 0.2f, 0.1f), ChangedVal,

@@ -47,8 +47,8 @@ public class IndicatorsSetting : MonoBehaviour {
 		GUILayout.FlexibleSpace();
 		GUILayout.Label (labelName, "indicatorsSettingLabel", GUILayout.MinWidth (330f));
 		GUILayout.Space(20f);
-    Select2[0] = gmanager.GetText(25);
-    Select2[1] = gmanager.GetText(26);
+    Select2[0] = gmanager.GetText((int)GameManaging.TEXT.FEET);
+    Select2[1] = gmanager.GetText((int)GameManaging.TEXT.METER);
 		// SelectionGrid returns the clicked index or the one passed in, so unchanged frames return
 		// index.
 		int tNewIndex = GUILayout.SelectionGrid(index, Select2, 2, "indicatorsSettingSelect");
@@ -69,14 +69,14 @@ public class IndicatorsSetting : MonoBehaviour {
     GUILayout.Label(labelName, "indicatorsSettingLabel", GUILayout.MinWidth(330f));
     GUILayout.Space(20f);
     // Option 0 is always offered; options 1 and 2 are blank unless the matching item is owned.
-    Select3[0] = gmanager.GetText(23);
+    Select3[0] = gmanager.GetText((int)GameManaging.TEXT.NODISP);
     if (controlItem.CheckItem(analogItemID)) {
-      Select3[1] = gmanager.GetText(21);
+      Select3[1] = gmanager.GetText((int)GameManaging.TEXT.ANALOG);
     } else {
       Select3[1] = " ";
     }
     if (controlItem.CheckItem(digitalItemID)) {
-      Select3[2] = gmanager.GetText(22);
+      Select3[2] = gmanager.GetText((int)GameManaging.TEXT.DIGITAL);
     } else {
       Select3[2] = " ";
     }
@@ -112,7 +112,7 @@ public class IndicatorsSetting : MonoBehaviour {
     // one.
     int altimeterItemID = gmanager.GetIndicatorItemID(0);
     int altimeterItemID2 = gmanager.GetIndicatorItemID(1);
-		newIndex = selectHorizontal3(gmanager.GetText(17), altimeterItemID, altimeterItemID2, isAltimeter);
+		newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.ALTIMETER), altimeterItemID, altimeterItemID2, isAltimeter);
 		if (newIndex != isAltimeter) {
 			isAltimeter = newIndex;
 			// Saved only when the choice changes, not on every GUI pass.
@@ -121,7 +121,7 @@ public class IndicatorsSetting : MonoBehaviour {
 		// 速度計
     int speedometerItemID = gmanager.GetIndicatorItemID(2);
     int speedometerItemID2 = gmanager.GetIndicatorItemID(3);
-    newIndex = selectHorizontal3(gmanager.GetText(18), speedometerItemID, speedometerItemID2, isSpeedometer);
+    newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.SPEEDOMETER), speedometerItemID, speedometerItemID2, isSpeedometer);
 		if (newIndex != isSpeedometer) {
 			isSpeedometer = newIndex;
 			PlayerPrefs.SetInt("isSpeedometer", isSpeedometer);
@@ -129,7 +129,7 @@ public class IndicatorsSetting : MonoBehaviour {
 		// 姿勢指示器
     int DGItemID = gmanager.GetIndicatorItemID(4);
     int DGItemID2 = gmanager.GetIndicatorItemID(5);
-    newIndex = selectHorizontal3(gmanager.GetText(19), DGItemID, DGItemID2, isDG);
+    newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.DG), DGItemID, DGItemID2, isDG);
 		if (newIndex != isDG) {
 			isDG = newIndex;
 			PlayerPrefs.SetInt("isDG", isDG);
@@ -137,13 +137,13 @@ public class IndicatorsSetting : MonoBehaviour {
 		// 距離計
     int distancemeterItemID = gmanager.GetIndicatorItemID(6);
     int distancemeterItemID2 = gmanager.GetIndicatorItemID(7);
-    newIndex = selectHorizontal3(gmanager.GetText(20), distancemeterItemID, distancemeterItemID2, isDistancemeter);
+    newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.DISTANCEMETER), distancemeterItemID, distancemeterItemID2, isDistancemeter);
 		if (newIndex != isDistancemeter) {
 			isDistancemeter = newIndex;
 			PlayerPrefs.SetInt("isDistancemeter", isDistancemeter);
 		}
 		// 単位
-    newIndex = selectHorizontal2(gmanager.GetText(24), isUnit);
+    newIndex = selectHorizontal2(gmanager.GetText((int)GameManaging.TEXT.UNIT), isUnit);
 		if (newIndex != isUnit) {
 			isUnit = newIndex;
 			PlayerPrefs.SetInt("isUnit", isUnit);

@@ -24,7 +24,7 @@ public class Initialize : MonoBehaviour
 	{
 		GUI.skin = gui;
 		
-		if ( GUI.Button ( gmanager.GetExitButtonRect (), gmanager.GetText ( 10 ) ) ) {
+		if ( GUI.Button ( gmanager.GetExitButtonRect (), gmanager.GetText ( (int)GameManaging.TEXT.EXIT ) ) ) {
 			Application.Quit ();
 			return;
 		}
@@ -36,7 +36,7 @@ public class Initialize : MonoBehaviour
 		GUILayout.BeginHorizontal ();
 		GUILayout.FlexibleSpace ();
 		GUILayout.BeginVertical ();
-		if ( GUILayout.Button ( gmanager.GetText ( 0 ) , GUILayout.MinHeight ( 70.0f ),  GUILayout.MinWidth ( 200.0f ) ) ) {
+		if ( GUILayout.Button ( gmanager.GetText ( (int)GameManaging.TEXT.START ) , GUILayout.MinHeight ( 70.0f ),  GUILayout.MinWidth ( 200.0f ) ) ) {
 			Application.LoadLevel ( "Mainmenu" );
 		}
 		

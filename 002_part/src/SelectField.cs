@@ -64,19 +64,19 @@ public class SelectField : MonoBehaviour {
     // [< ] [ ] [ >]
     GUILayout.BeginHorizontal();
     // [< ]
-    if (GUILayout.Button(gmanager.GetText(3), GUILayout.Width(100f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.PREV), GUILayout.Width(100f))) {
       changeTerrain(-1);
     }
     GUILayout.FlexibleSpace();
     // [ ]
     if (LockTexture.GetComponent<GUITexture>().enabled == false) {
-      if (GUILayout.Button(gmanager.GetText(1), GUILayout.Width(200f))) {
+      if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.SELECT), GUILayout.Width(200f))) {
         Application.LoadLevel("SelectPlane");
       }
     }
     GUILayout.FlexibleSpace();
     // [ >]
-    if (GUILayout.Button(gmanager.GetText(4), GUILayout.Width(100f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.NEXT), GUILayout.Width(100f))) {
       changeTerrain(1);
     }
     GUILayout.EndHorizontal();

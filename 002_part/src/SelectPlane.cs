@@ -143,19 +143,19 @@ public class SelectPlane : MonoBehaviour {
     GUILayout.BeginArea(gmanager.PositionRatio2Pixel(0.1f, 0.7f, 0.8f, 0.1f));
     GUILayout.BeginHorizontal();
     // [< ]
-    if (GUILayout.Button(gmanager.GetText(3), GUILayout.Width(100f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.PREV), GUILayout.Width(100f))) {
       setSliding(-1);
     }
     GUILayout.FlexibleSpace();
     // [ ]
     if (LockTexture.GetComponent<GUITexture>().enabled == false) {
-      if (GUILayout.Button(gmanager.GetText(2), GUILayout.Width(200f))) {
+      if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.TAKEOFF), GUILayout.Width(200f))) {
         Application.LoadLevel("SelectGameMode");
       }
     }
     GUILayout.FlexibleSpace();
     // [ >]
-    if (GUILayout.Button(gmanager.GetText(4), GUILayout.Width(100f))) {
+    if (GUILayout.Button(gmanager.GetText((int)GameManaging.TEXT.NEXT), GUILayout.Width(100f))) {
       setSliding(1);
     }
     GUILayout.EndHorizontal();

@@ -45,16 +45,15 @@ public class SpeedometerDigital : MonoBehaviour
 	void OnGUI ()
 	{
 		GUI.skin = gui;
-		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( 30 ) , "DigitalLabel" );
+		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x, Position.y, Size.x, Size.y ), gmanager.GetText ( (int)GameManaging.TEXT.AIRSPEED ) , "DigitalLabel" );
 		GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x+0.11f, Position.y + 0.005f, 0.06f, 0.045f ), Airspeed.ToString (), "DigitalNumeric" );
 		if ( isUnit != 0 ) 
 		{
-			// Text 34 is the metric unit label and 33 the imperial one.
-			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.165f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( 34 ) , "DigitalUnit" );
+			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.165f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( (int)GameManaging.TEXT.KMPH ) , "DigitalUnit" );
 		}
 		else
 		{
-			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.165f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( 33 ) , "DigitalUnit" );
+			GUI.Label ( gmanager.PositionRatio2Pixel ( Position.x + 0.165f, Position.y, 0.038f, 0.055f ), gmanager.GetText ( (int)GameManaging.TEXT.MPH ) , "DigitalUnit" );
 		}
 	}
 }

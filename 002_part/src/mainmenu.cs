@@ -35,7 +35,7 @@ public class mainmenu : MonoBehaviour
 		
 		GUI.skin = gui;
 		
-		if ( GUI.Button ( gmanager.GetExitButtonRect (), gmanager.GetText ( 10 ) ) ) {
+		if ( GUI.Button ( gmanager.GetExitButtonRect (), gmanager.GetText ( (int)GameManaging.TEXT.EXIT ) ) ) {
 			Application.Quit ();
 			return;
 		}
@@ -47,17 +47,17 @@ public class mainmenu : MonoBehaviour
 		GUILayout.BeginHorizontal ();
 		GUILayout.FlexibleSpace ();
 		GUILayout.BeginVertical ();
-		if ( GUILayout.Button ( gmanager.GetText ( 0 ) , GUILayout.MinHeight ( 70.0f ),  GUILayout.MinWidth ( 200.0f ) ) ) {
+		if ( GUILayout.Button ( gmanager.GetText ( (int)GameManaging.TEXT.START ) , GUILayout.MinHeight ( 70.0f ),  GUILayout.MinWidth ( 200.0f ) ) ) {
 			Application.LoadLevel ( "SelectField" );
 		}
 		GUILayout.Space ( 30.0f );
 
-		if ( GUILayout.Button ( gmanager.GetText ( 11 ) ) ) {
+		if ( GUILayout.Button ( gmanager.GetText ( (int)GameManaging.TEXT.CONFIG ) ) ) {
 			Application.LoadLevel ( "Config" );
 		}
 		GUILayout.Space ( 30.0f );
 		
-		if ( GUILayout.Button ( gmanager.GetText ( 12 ) ) ) {
+		if ( GUILayout.Button ( gmanager.GetText ( (int)GameManaging.TEXT.SHOP ) ) ) {
 			Application.LoadLevel ( "Shop" );
 		}
 		
