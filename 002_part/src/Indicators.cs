@@ -26,14 +26,14 @@ public class Indicators : MonoBehaviour
 	/// </summary>
 	void Awake ()
 	{
-		GameObject temp;
+		GameObject gObject;
 		
-		int ref_number;
-		int new_number;
+		int analogItemID;
+		int digitalItemID;
 		
-		temp = GameObject.Find ( "GameManager" );
+		gObject = GameObject.Find ( "GameManager" );
 		
-		if ( !temp ) {
+		if ( !gObject ) {
 			Application.LoadLevel ( "Initialize" );
 			// Stops here because the lookups below need the manager.
 			return;
@@ -46,9 +46,9 @@ public class Indicators : MonoBehaviour
 	
 		// The preference is used only if either of the two items for this gauge is owned;
 		// otherwise the field stays 0 and both gauges are destroyed.
-		ref_number = gmanager.GetIndicatorItemID(0);
-		new_number = gmanager.GetIndicatorItemID(1);
-		if ( controlItem.CheckItem ( ref_number ) || controlItem.CheckItem ( new_number ) ) 
+		analogItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogAltimeter);
+		digitalItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalAltimeter);
+		if ( controlItem.CheckItem ( analogItemID ) || controlItem.CheckItem ( digitalItemID ) ) 
 		{
 			isAltimeter = PlayerPrefs.GetInt ( "isAltimeter" , 0 );
 		}
@@ -67,10 +67,10 @@ public class Indicators : MonoBehaviour
 		}
 
 		
-		// Speedometer items are ids 2 and 3 in the indicator list, with the same rule.
-		ref_number = gmanager.GetIndicatorItemID(2);
-		new_number = gmanager.GetIndicatorItemID(3);
-		if ( controlItem.CheckItem ( ref_number ) || controlItem.CheckItem ( new_number ) ) 
+		// Speedometer items, with the same rule.
+		analogItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogSpeedometer);
+		digitalItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalSpeedometer);
+		if ( controlItem.CheckItem ( analogItemID ) || controlItem.CheckItem ( digitalItemID ) ) 
 		{
 			isSpeedometer = PlayerPrefs.GetInt ( "isSpeedometer" , 0 );
 		}
@@ -89,10 +89,10 @@ public class Indicators : MonoBehaviour
 		}
 
 		
-		// Heading gauge items are ids 4 and 5.
-		ref_number = gmanager.GetIndicatorItemID(4);
-		new_number = gmanager.GetIndicatorItemID(5);
-		if ( controlItem.CheckItem ( ref_number ) || controlItem.CheckItem ( new_number ) ) 
+		// Heading gauge items.
+		analogItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogDG);
+		digitalItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalDG);
+		if ( controlItem.CheckItem ( analogItemID ) || controlItem.CheckItem ( digitalItemID ) ) 
 		{
 			isDG = PlayerPrefs.GetInt ( "isDG" , 0 );
 		}
@@ -111,10 +111,10 @@ public class Indicators : MonoBehaviour
 		}
 
 		
-		// Distance gauge items are ids 6 and 7.
-		ref_number = gmanager.GetIndicatorItemID(6);
-		new_number = gmanager.GetIndicatorItemID(7);
-		if ( controlItem.CheckItem ( ref_number ) || controlItem.CheckItem ( new_number ) ) 
+		// Distance gauge items.
+		analogItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogDistancemeter);
+		digitalItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalDistancemeter);
+		if ( controlItem.CheckItem ( analogItemID ) || controlItem.CheckItem ( digitalItemID ) ) 
 		{
 			isDistancemeter = PlayerPrefs.GetInt ( "isDistancemeter" , 0 );
 		}

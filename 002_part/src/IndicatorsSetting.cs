@@ -110,8 +110,8 @@ public class IndicatorsSetting : MonoBehaviour {
     int newIndex;
     // Indicator item IDs come in pairs: even indexes for the analog gauge, odd for the digital
     // one.
-    int altimeterItemID = gmanager.GetIndicatorItemID(0);
-    int altimeterItemID2 = gmanager.GetIndicatorItemID(1);
+    int altimeterItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogAltimeter);
+    int altimeterItemID2 = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalAltimeter);
 		newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.ALTIMETER), altimeterItemID, altimeterItemID2, isAltimeter);
 		if (newIndex != isAltimeter) {
 			isAltimeter = newIndex;
@@ -119,24 +119,24 @@ public class IndicatorsSetting : MonoBehaviour {
 			PlayerPrefs.SetInt("isAltimeter", isAltimeter);
 		}
 		// 速度計
-    int speedometerItemID = gmanager.GetIndicatorItemID(2);
-    int speedometerItemID2 = gmanager.GetIndicatorItemID(3);
+    int speedometerItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogSpeedometer);
+    int speedometerItemID2 = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalSpeedometer);
     newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.SPEEDOMETER), speedometerItemID, speedometerItemID2, isSpeedometer);
 		if (newIndex != isSpeedometer) {
 			isSpeedometer = newIndex;
 			PlayerPrefs.SetInt("isSpeedometer", isSpeedometer);
 		}
 		// 姿勢指示器
-    int DGItemID = gmanager.GetIndicatorItemID(4);
-    int DGItemID2 = gmanager.GetIndicatorItemID(5);
+    int DGItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogDG);
+    int DGItemID2 = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalDG);
     newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.DG), DGItemID, DGItemID2, isDG);
 		if (newIndex != isDG) {
 			isDG = newIndex;
 			PlayerPrefs.SetInt("isDG", isDG);
 		}
 		// 距離計
-    int distancemeterItemID = gmanager.GetIndicatorItemID(6);
-    int distancemeterItemID2 = gmanager.GetIndicatorItemID(7);
+    int distancemeterItemID = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.AnalogDistancemeter);
+    int distancemeterItemID2 = gmanager.GetIndicatorItemID((int)GlobalVar.ID_Indicators.DigitalDistancemeter);
     newIndex = selectHorizontal3(gmanager.GetText((int)GameManaging.TEXT.DISTANCEMETER), distancemeterItemID, distancemeterItemID2, isDistancemeter);
 		if (newIndex != isDistancemeter) {
 			isDistancemeter = newIndex;
