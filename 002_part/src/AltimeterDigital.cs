@@ -11,9 +11,9 @@ public class AltimeterDigital : MonoBehaviour {
     private GameManaging gmanager = null;
 
     /// <summary>
-    /// 2&lt;&lt;11 equals 1&lt;&lt;12, the same layer the analog altimeter excludes.
+    /// Clears only layer 12, the same layer the analog altimeter excludes.
     /// </summary>
-    private int PlaneMask = ~(2<<11);
+    private int PlaneMask = ~(1 << 12);
 
     void Awake()
     {

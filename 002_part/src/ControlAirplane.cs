@@ -153,8 +153,7 @@ public class ControlAirplane : MonoBehaviour
 
 		// Get Wheel Information
 		this._wheelInfo = this.transform.GetComponentsInChildren<WheelCollider>();
-		// GetUpperBound(0)+1 is the array length, so zero wheels gives 0 here.
-		int numWheel = this._wheelInfo.GetUpperBound(0) + 1;
+		int numWheel = this._wheelInfo.Length;
 		Debug.Log("num of wheels=" + numWheel);
 
 		// Get Propeller Information

@@ -23,17 +23,16 @@ public class ControlItem : MonoBehaviour {
 
 		// Read once at Start, so DB_Items must already be filled by GlobalVar.Awake; rows added
 		// later are not counted.
-		NumItems = (int)GlobalVar.DB_Items.Count;
+		NumItems = GlobalVar.DB_Items.Count;
 		Debug.Log ("NumItems=" + NumItems);
 
 		// list up all items
-		string[] productIds = Enumerable.ToArray(Enumerable.Select(Enumerable.Range(0, NumItems), i =>
+		string[] productIds = Enumerable.Range(0, NumItems).Select(i =>
 						{
 							// DB_Items is keyed by the Index column, so this assumes those keys
 							// run 0..Count-1 with no gaps; a gap throws KeyNotFoundException.
 							string[] item = GlobalVar.DB_Items[i];
-							string prodId = item[(int)GlobalVar.F_Items.ProductID];
-							return prodId; }));
+							return item[(int)GlobalVar.F_Items.ProductID]; }).ToArray();
 
 		// initialize Purchaser
 		purchaser = new Purchaser(googlePlayPublicKey, productIds);

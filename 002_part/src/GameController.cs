@@ -71,7 +71,7 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	float EncodeStick(float inp, int power){
 		//power funktion at encode the controller
-		return (Mathf.Sign(inp)*Mathf.Pow(Mathf.Abs(inp), (float)power));
+		return (Mathf.Sign(inp)*Mathf.Pow(Mathf.Abs(inp), power));
 	}
 	float EncodeStick(float inp, float power){
 		//power funktion at encode the controller

@@ -166,7 +166,7 @@ public class GameManaging : MonoBehaviour {
 		contItem = gameObject.GetComponent<ControlItem>();
 
         // initial value of airfield
-        AirfieldNum = (int)gvar.EquirectangularSkyboxes.GetUpperBound(0) + 1;
+        AirfieldNum = gvar.EquirectangularSkyboxes.Length;
         // Stored indices outside the current range fall back to 0, for example after assets are
         // removed.
         AirfieldIndex = PlayerPrefs.GetInt("AirfieldIndex");
@@ -174,7 +174,7 @@ public class GameManaging : MonoBehaviour {
         if (AirfieldIndex >= AirfieldNum) AirfieldIndex = 0;
 
         // initial value of airplane
-        AirplaneNum = (int)gvar.AirplaneObjects.GetUpperBound(0) + 1;
+        AirplaneNum = gvar.AirplaneObjects.Length;
         AirplaneIndex = PlayerPrefs.GetInt("AirplaneIndex");
         if (AirplaneIndex < 0) AirplaneIndex = 0;
         if (AirplaneIndex >= AirplaneNum) AirplaneIndex = 0;
@@ -395,7 +395,7 @@ public class GameManaging : MonoBehaviour {
         // Scales height by aspect so the button is square in pixels: on 1920x1080, 0.06 becomes
         // about 0.107 of the height, giving 115 px either way.
         float height = size * Screen.width / Screen.height;
-        return PositionRatio2Pixel(1.0f - (float)size, 0.0f, (float)size, (float)height);
+        return PositionRatio2Pixel(1.0f - size, 0.0f, size, height);
     }
     public string GetText(int Index)
     {

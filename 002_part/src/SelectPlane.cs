@@ -64,7 +64,7 @@ public class SelectPlane : MonoBehaviour {
   // カメラの高さを設定する
   private void setCameraHeight() {
     // Larger aircraft raise the camera, e.g. a length of 5 adds 1 to the base 0.36.
-    transform.position = transform.position = new Vector3(transform.position.x, cameraHeight + gmanager.GetPlaneLength()/5, transform.position.z);
+    transform.position = new Vector3(transform.position.x, cameraHeight + gmanager.GetPlaneLength()/5, transform.position.z);
   }
   // スライド
   private void Sliding() {
