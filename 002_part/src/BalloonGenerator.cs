@@ -41,10 +41,10 @@ public class BalloonGenerator : MonoBehaviour {
 
 		// Stops once BalloonNum balloons have been spawned.
 		if (InstantiateKey && BalloonNumCounter != BalloonNum) {
-			float xRandum = UnityEngine.Random.Range(xRangeMin, xRangeMax);
-			float zRandum = UnityEngine.Random.Range(zRangeMin, zRangeMax);
-			Vector3 CalculateCreatePotion = new Vector3(xRandum, transform.position.y, zRandum);
-			GameObject Balloon = (GameObject)Instantiate(BalloonPrefab, CalculateCreatePotion, transform.rotation);
+			float xRandom = UnityEngine.Random.Range(xRangeMin, xRangeMax);
+			float zRandom = UnityEngine.Random.Range(zRangeMin, zRangeMax);
+			Vector3 CreatePosition = new Vector3(xRandom, transform.position.y, zRandom);
+			GameObject Balloon = (GameObject)Instantiate(BalloonPrefab, CreatePosition, transform.rotation);
 			// Parenting makes the balloons go with this object when GameFinish destroys it.
 			Balloon.transform.parent = this.gameObject.transform;
 			Balloon.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 0, 0);

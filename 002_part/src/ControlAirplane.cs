@@ -286,20 +286,20 @@ public class ControlAirplane : MonoBehaviour
 
 	private float GetMousePositionRate(int ax)
 	{
-		float rtate = 0;
+		float rate = 0;
 		switch(ax) {
 		case 0:
 			// Screen.width / 2 is integer division, so an odd width loses half a pixel; the result
 			// is -1 at the left edge and +1 at the right.
 			float halfx = Screen.width / 2;
-			rtate = (Input.mousePosition.x - halfx) / halfx;
+			rate = (Input.mousePosition.x - halfx) / halfx;
 			break;
 		case 1:
 			float halfy = Screen.height / 2;
-			rtate = (Input.mousePosition.y - halfy) / halfy;
+			rate = (Input.mousePosition.y - halfy) / halfy;
 			break;
 		}
-		return rtate;
+		return rate;
 	}
 
 	void InitializePlane()
@@ -381,10 +381,10 @@ public class ControlAirplane : MonoBehaviour
 		_CanFly = false;
 		_Damaged = true;
 		SetCrash();
-		StartCoroutine(waitApplyDamege());
+		StartCoroutine(waitApplyDamage());
 	}
 	
-	IEnumerator waitApplyDamege()
+	IEnumerator waitApplyDamage()
 	{
 		// _Crashed is set one second later, so the crash sound and the mute rules in PlanePlay
 		// only take effect after that delay.
@@ -510,8 +510,8 @@ public class ControlAirplane : MonoBehaviour
 		// for Steering
 		forwardHorizon *= velocityH.magnitude;
 		// Signs forward as -1 when rolling backward, so steering reverses.
-		int vignFB = (Vector3.Dot(velocityH, forwardHorizon) > 0.0f)? 1 : -1;
-		forwardHorizon *= vignFB;
+		int signFB = (Vector3.Dot(velocityH, forwardHorizon) > 0.0f)? 1 : -1;
+		forwardHorizon *= signFB;
 
 		// The sideways part of the velocity; cornering force cancels it, capped at
 		// DefGroundCornerAccel.
@@ -550,7 +550,7 @@ public class ControlAirplane : MonoBehaviour
 		// slowly.
 		var rp = (speed < 1.0f)? speed : Mathf.Pow(speed, 0.1f);
 		
-		float targetSteerVelo = vignFB * (this._rudderStatus) * rp * 0.5f * Time.fixedDeltaTime;
+		float targetSteerVelo = signFB * (this._rudderStatus) * rp * 0.5f * Time.fixedDeltaTime;
 		
 		if(speed < 0.1) {
 			targetSteerVelo = 0;
@@ -684,9 +684,9 @@ public class ControlAirplane : MonoBehaviour
 			this.GetComponent<Rigidbody>().AddTorque(-this.transform.forward * sqrAlignX * DefAileronsForce * 0.003f * this._aileronsStatus);
 			
 			// Auto Lean
-			Vector3 eular = - this.transform.localEulerAngles;
+			Vector3 euler = - this.transform.localEulerAngles;
 			// Rolls the plane a little toward wings-level on every step while airborne.
-			float angleZ = Mathf.LerpAngle(0, eular.z, Time.deltaTime * 0.3f);
+			float angleZ = Mathf.LerpAngle(0, euler.z, Time.deltaTime * 0.3f);
 			this.GetComponent<Rigidbody>().MoveRotation(this.GetComponent<Rigidbody>().rotation * Quaternion.Euler(0, 0, angleZ));
 		}
 		

@@ -20,10 +20,10 @@ public class DisplayText : MonoBehaviour {
 	void DisplayTime(float Timer){
 		// Rounded to whole hundredths first, so float error doesn't drop one.
 		int Second = (int)(Timer * 100 + 0.5f) / 100;
-		int Third = (int)(Timer * 100 + 0.5f) % 100;
+		int Hundredths = (int)(Timer * 100 + 0.5f) % 100;
 		int Minute = Second / 60;
 		Second -= Minute * 60;
-		Label.text = Minute.ToString ("00") + ":" + Second.ToString ("00") + ":" + Third.ToString ("00");
+		Label.text = Minute.ToString ("00") + ":" + Second.ToString ("00") + ":" + Hundredths.ToString ("00");
 	}
 	
 	void GameFinish(){

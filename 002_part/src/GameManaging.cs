@@ -261,25 +261,25 @@ public class GameManaging : MonoBehaviour {
 
     public void SetLensFlareDirection()
     {
-        GameObject lenzFlare = GameObject.FindWithTag("LensFlare");
+        GameObject lensFlare = GameObject.FindWithTag("LensFlare");
         // Scenes without a LensFlare-tagged object are skipped silently.
-        if (lenzFlare)
+        if (lensFlare)
         {
             string[] airfield = GlobalVar.DB_Airfields[AirfieldIndex];
             float LensFlare_x = float.Parse(airfield[(int)GlobalVar.F_Airfields.LenzFlare_X]);
             float LensFlare_y = float.Parse(airfield[(int)GlobalVar.F_Airfields.LenzFlare_Y]);
             float LensFlare_z = float.Parse(airfield[(int)GlobalVar.F_Airfields.LenzFlare_Z]);
-            LensFlarePositioning setter = lenzFlare.GetComponent<LensFlarePositioning>();
+            LensFlarePositioning setter = lensFlare.GetComponent<LensFlarePositioning>();
             setter.Direction = new Vector3(LensFlare_x, LensFlare_y, LensFlare_z);
         }
     }
 
     public Vector3 GetLensFlareDirection()
     {
-        GameObject lenzFlare = GameObject.FindWithTag("LensFlare");
-        if (lenzFlare)
+        GameObject lensFlare = GameObject.FindWithTag("LensFlare");
+        if (lensFlare)
         {
-            LensFlarePositioning setter = lenzFlare.GetComponent<LensFlarePositioning>();
+            LensFlarePositioning setter = lensFlare.GetComponent<LensFlarePositioning>();
             return setter.Direction;
         }
         // Vector3.zero means no LensFlare object was found.
@@ -288,10 +288,10 @@ public class GameManaging : MonoBehaviour {
 
     public void AttachCamera2LensFlare(Camera cam)
     {
-        GameObject lenzFlare = GameObject.FindWithTag("LensFlare");
-        if (lenzFlare)
+        GameObject lensFlare = GameObject.FindWithTag("LensFlare");
+        if (lensFlare)
         {
-            LensFlarePositioning setter = lenzFlare.GetComponent<LensFlarePositioning>();
+            LensFlarePositioning setter = lensFlare.GetComponent<LensFlarePositioning>();
             setter.AttachedCamera = cam;
         }
 
@@ -359,8 +359,8 @@ public class GameManaging : MonoBehaviour {
 
     public int GetIndicatorItemID(int index)
     {
-        string[] indicty = GlobalVar.DB_Indicators[index];
-        return int.Parse(indicty[(int)GlobalVar.F_Indicators.ItemID]);
+        string[] indicator = GlobalVar.DB_Indicators[index];
+        return int.Parse(indicator[(int)GlobalVar.F_Indicators.ItemID]);
     }
 
     public void NextMainCamera()
