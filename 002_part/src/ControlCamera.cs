@@ -165,7 +165,7 @@ public class ControlCamera : MonoBehaviour {
 		}
 
 		// GUI rect with y flipped from viewport space: SubWinRect y=0 with height 0.2 maps to the
-		// top 20% of the screen.
+		// bottom 20% of the screen, where the sub window is drawn.
 		Rect swrect = new Rect(
 			Screen.width * SubWinRect.x,
 			Screen.height * (1 - SubWinRect.y - SubWinRect.height),
