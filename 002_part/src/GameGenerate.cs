@@ -14,7 +14,7 @@ public class GameGenerate : MonoBehaviour {
 		// GameKey is set only once a Loading scene has been seen, so the mode object is made in
 		// the level loaded after Loading. Mode 1 is the balloon game.
 		if (GameKey) {	//Do once
-			gmanaging = base.gameObject.GetComponent<GameManaging>();
+			gmanaging = gameObject.GetComponent<GameManaging>();
 			switch(gmanaging.GameMode){
 			case 0:
 				break;
