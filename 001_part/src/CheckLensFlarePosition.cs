@@ -1,5 +1,4 @@
 using UnityEngine;
-[System.Serializable]
 public class CheckLensFlarePosition : MonoBehaviour
 {
     public GameObject LensF;
@@ -26,9 +25,5 @@ public class CheckLensFlarePosition : MonoBehaviour
         // Placing the flare 1000 units out along the unit direction keeps it far away, so it
         // follows the pointer.
         LensF.transform.position = gameObject.transform.position + direction.normalized * 1000;
-    }
-
-    public virtual void Main()
-    {
     }
 }
